@@ -1,0 +1,36 @@
+using SimpleSQL;
+using ST.Database;
+using System.Collections.Generic;
+
+
+namespace HutongGames.PlayMaker.Actions
+{
+	// Gets the count of profiles
+
+	[ActionCategory("ST")]
+    [Tooltip("Gets the count of profiles")]
+	public class GetProfilesCount : FsmStateAction
+	{
+		[UIHint(UIHint.Variable)]
+		[RequiredField]
+        public FsmInt count;
+
+		public GetProfilesCount()
+		{
+		}
+
+		public override void OnEnter()
+		{
+			DoAction();
+			
+			Finish();
+		}
+		
+		private void DoAction()
+		{
+            // Loads every profile row just to count them; FindAll skips ids of 0 or below.
+            List<ST.Database.Profile> p = Profile.FindAll(BaseRecord.Database);
+            count.Value = p.Count;
+		}
+	}
+}
