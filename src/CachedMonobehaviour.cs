@@ -1,5 +1,5 @@
 using UnityEngine;
-using GlobalAssetCache;
+using static GlobalAssetCache;
 
 /// <summary>
 /// Base for pooled objects: enabling restores the state snapshot taken in Awake, and caching

@@ -108,6 +108,26 @@ public class GlobalAssetCache : EnhancedMonobehaviour {
 		}
 	}
 	
+	/// <summary>
+	/// The object's colliders, renderers, particles, rigidbodies and behaviours. isEnabled false
+	/// disables them all and keeps the saved state; true puts that state back, as Restore does.
+	/// </summary>
+	public class StateModel {
+		Lornedor.StateMaps.Map map = new Lornedor.StateMaps.Map();
+		
+		public void Init( MonoBehaviour behaviour ) {
+			map.Add( new Lornedor.StateMaps.CollidersMap( behaviour ) );
+			map.Add( new Lornedor.StateMaps.RenderersMap( behaviour ) );
+			map.Add( new Lornedor.StateMaps.ParticlesMap( behaviour ) );
+			map.Add( new Lornedor.StateMaps.RigidbodiesMap( behaviour ) );
+			map.Add( new Lornedor.StateMaps.BehavioursMap( behaviour ) );
+		}
+		
+		public void Save() { map.Save(); }
+		public void Restore() { map.Restore(); }
+		public bool isEnabled { set { if ( value ) map.Restore(); else map.Disable(); } }
+	}
+	
 	static GlobalAssetCache _Instance;
 	static GlobalAssetCache Instance { 
 		get {

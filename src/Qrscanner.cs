@@ -246,7 +246,7 @@ public class QRScanner : MonoBehaviour												// Create a QRScanner class
 				for (int										y						= height - 1; y >= 0; y--) 
 					for (int									x						= 0; x < width; x++)
 						rawData[indexInArray++]					= (sbyte)((buffer[(y * width) + x].r << 16) | (buffer[(y * width) + x].g << 8) | buffer[(y * width) + x].b);
-				qrText								= new QRCodeReader().decode(rawData, width, height).Text;
+				qrText								= new com.google.zxing.qrcode.QRCodeReader().decode(rawData, width, height).Text;
 				Debug.Log							("QRText:" + qrText);
 			}
 		}

@@ -138,7 +138,7 @@ public class Target : EnhancedMonobehaviour
 						audio.PlayOneShot							(audio.clip);
 					}
 					markManager.Create							(worldPosition);
-					Database.Mark.Create						(worldPosition);
+					ST.Database.Mark.Create						(worldPosition);
 					
 				}
 			}

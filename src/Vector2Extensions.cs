@@ -17,4 +17,21 @@ public static class Vector2Extensions {
 		result.y = Mathf.Clamp01( source.y );
 		return result;
 	}
+	
+	/// <summary>
+	/// Scaled to fit inside bounds keeping its aspect: first to the width of bounds, then down to
+	/// its height when still too tall; for example (100, 200) in (60, 60) gives (30, 60).
+	/// </summary>
+	public static Vector2 Constrain(this Vector2 source, Vector2 bounds) {
+		Vector2 result = source;
+		float ratio = result.x / bounds.x;
+		result.x /= ratio;
+		result.y /= ratio;
+		if ( result.y > bounds.y ) {
+			ratio = result.y / bounds.y;
+			result.x /= ratio;
+			result.y /= ratio;
+		}
+		return result;
+	}
 }

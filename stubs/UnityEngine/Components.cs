@@ -18,6 +18,7 @@ namespace UnityEngine
 		/// <summary>The first enabled camera in the scene.</summary>
 		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled); } }
 		public static Camera mainCamera { get { return main; } }
+		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
 		/// <summary>Orthographic: the screen's height spans twice orthographicSize, centred on the camera.</summary>
@@ -235,6 +236,9 @@ namespace UnityEngine
 		public readonly Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }

@@ -356,6 +356,12 @@ namespace UnityEngine
 		public float x, y, width, height;
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+		/// <summary>Moving an edge keeps the opposite one where it is.</summary>
+		public float xMin { get { return x; } set { width += x - value; x = value; } }
+		public float yMin { get { return y; } set { height += y - value; y = value; } }
+		public float xMax { get { return x + width; } set { width = value - x; } }
+		public float yMax { get { return y + height; } set { height = value - y; } }
 	}
 
 	/// <summary>A mask of layers; its names are the engine's built-in ones.</summary>

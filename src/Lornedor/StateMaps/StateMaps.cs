@@ -127,6 +127,145 @@ namespace Lornedor.StateMaps{
 	
 	
 	/// <summary>
+	/// Groups colliders; disabling one takes it out of collision and trigger events.
+	/// </summary>
+	public class CollidersMap : Map.Collection
+	{
+		public CollidersMap(Collider[] objects)
+		{
+			Add(objects);
+		}
+		
+		public CollidersMap(MonoBehaviour behaviour)
+		{
+			Add(behaviour.GetComponentsInChildren<Collider>());
+		}
+		
+		private void Add(Collider[] objects)
+		{
+			this.objects = new Object[objects.Length];
+
+			for(int i = 0; i < objects.Length; i++)
+			{
+				this.objects[i] = new Object(objects[i]);
+			}
+		}
+
+		public class Object : Map.Object
+		{
+
+			protected Collider obj;
+			
+			public Object(Collider obj)
+			{
+				this.obj = obj;
+			}
+			
+			public override bool enabled{
+				get{return obj.enabled;}
+				set{obj.enabled = value;}
+			}
+		}
+	}
+	
+	
+	
+	/// <summary>
+	/// Here "enabled" means the system is playing, so disabling stops its emission and enabling
+	/// plays it again.
+	/// </summary>
+	public class ParticlesMap : Map.Collection
+	{
+		public ParticlesMap(ParticleSystem[] objects)
+		{
+			Add(objects);
+		}
+		
+		public ParticlesMap(MonoBehaviour behaviour)
+		{
+			Add(behaviour.GetComponentsInChildren<ParticleSystem>());
+		}
+		
+		private void Add(ParticleSystem[] objects)
+		{
+			this.objects = new Object[objects.Length];
+
+			for(int i = 0; i < objects.Length; i++)
+			{
+				this.objects[i] = new Object(objects[i]);
+			}
+		}
+
+		public class Object : Map.Object
+		{
+
+			protected ParticleSystem obj;
+			
+			public Object(ParticleSystem obj)
+			{
+				this.obj = obj;
+			}
+			
+			public override bool enabled{
+				get{return obj.isPlaying;}
+				set{
+					if(value)
+						obj.Play();
+					else
+						obj.Stop();
+				}
+			}
+		}
+	}
+	
+	
+	
+	/// <summary>
+	/// Groups every MonoBehaviour on the object and its children, the one that builds the map
+	/// included, so a disabled object runs no Update of its own until it is restored.
+	/// </summary>
+	public class BehavioursMap : Map.Collection
+	{
+		public BehavioursMap(MonoBehaviour[] objects)
+		{
+			Add(objects);
+		}
+		
+		public BehavioursMap(MonoBehaviour behaviour)
+		{
+			Add(behaviour.GetComponentsInChildren<MonoBehaviour>());
+		}
+		
+		private void Add(MonoBehaviour[] objects)
+		{
+			this.objects = new Object[objects.Length];
+
+			for(int i = 0; i < objects.Length; i++)
+			{
+				this.objects[i] = new Object(objects[i]);
+			}
+		}
+
+		public class Object : Map.Object
+		{
+
+			protected MonoBehaviour obj;
+			
+			public Object(MonoBehaviour obj)
+			{
+				this.obj = obj;
+			}
+			
+			public override bool enabled{
+				get{return obj.enabled;}
+				set{obj.enabled = value;}
+			}
+		}
+	}
+	
+	
+	
+	/// <summary>
 	/// Save must run before Restore. Otherwise each object's state still holds its default of
 	/// false, and Restore disables everything.
 	/// </summary>

@@ -48,7 +48,7 @@ namespace ST.Database
             {
                 // Numbers go in unquoted; only the name is escaped.
                 return " (name,field,custom)"
-                 + " VALUES ('" + Escape(name) + "', " + field + ", " + custom + ")";
+                 + " VALUES ('" + Escape(name) + "', " + @field + ", " + custom + ")";
             }
         }
 
@@ -56,7 +56,7 @@ namespace ST.Database
         {
             get
             {
-                return "name='" + Escape(name) + "', field=" + field+",custom = " + custom + string.Empty;
+                return "name='" + Escape(name) + "', field=" + @field+",custom = " + custom + string.Empty;
             }
         }
 

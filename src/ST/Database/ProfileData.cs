@@ -44,7 +44,7 @@ namespace ST.Database
             {
                 // All three columns are integer ids, written unquoted.
                 return " (field,option,profile)"
-                 + " VALUES (" + field + ", " + option + ", " + profile + ")";
+                 + " VALUES (" + @field + ", " + option + ", " + profile + ")";
             }
         }
 
@@ -52,7 +52,7 @@ namespace ST.Database
         {
             get
             {
-                return "field=" + field + ", option="+option+",profile = " + profile + string.Empty;
+                return "field=" + @field + ", option="+option+",profile = " + profile + string.Empty;
             }
         }
 

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using SimpleSQL;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as the app does on a fresh start: an empty scene, time 0, its own persistent
+/// data folder, and the app's static state made anew (as the engine's domain reload does).
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "st-tests-" + Guid.NewGuid().ToString("N"));
+
+	protected SceneTest()
+	{
+		Host.Reset();
+		Host.cameraImage = null;
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Application.persistentDataPath = dataPath;
+		Reinitialize();
+	}
+
+	public virtual void Dispose()
+	{
+		Host.Reset();
+		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+	}
+
+	/// <summary>Runs the static initialisers of the app's classes again.</summary>
+	protected static void Reinitialize(params Type[] types)
+	{
+		if (types.Length == 0) types = typeof(Target).Assembly.GetTypes();
+		foreach (var type in types)
+			if (type.TypeInitializer != null && !type.ContainsGenericParameters) type.TypeInitializer.Invoke(null, null);
+	}
+
+	/// <summary>The scene's database: SimpleSQLManager with the shipped schema, and DatabaseUpgrader.</summary>
+	protected static SimpleSQLManager StartDatabase()
+	{
+		var database = new GameObject("Database").AddComponent<SimpleSQLManager>();
+		database.schema = (TextAsset)Resources.Load("Database/Schema", typeof(TextAsset));
+		var upgrader = new GameObject("Upgrader");
+		upgrader.SetActive(false);
+		upgrader.AddComponent<DatabaseUpgrader>().database = database;
+		upgrader.SetActive(true);
+		return database;
+	}
+}
