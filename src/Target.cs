@@ -73,7 +73,7 @@ public class Target : EnhancedMonobehaviour
 	void				OnDestroy								()
 	{
 		Unsubscribe										();
-		markManager.target								= null;
+		if (markManager.target == Transform) markManager.target								= null;
 	}
 	
 	void 				Subscribe								()

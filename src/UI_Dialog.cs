@@ -34,12 +34,12 @@ public class UI_Dialog : UI_TextMonitor
 	
 	public static 		void			Confirm				()
 	{
-		PlayMakerFSM.BroadcastEvent				("DialogCancel");	
+		PlayMakerFSM.BroadcastEvent				("DialogConfirm");	
 	}
 	
 	public static		void			Cancel				()
 	{
-		PlayMakerFSM.BroadcastEvent				("DialogConfirm");	
+		PlayMakerFSM.BroadcastEvent				("DialogCancel");	
 	}
 	
 	

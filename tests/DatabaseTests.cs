@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using SimpleSQL;
 using ST.Database;
 using UnityEngine;
 using Xunit;
@@ -6,7 +10,7 @@ using Xunit;
 public class StartAndDatabaseTests : SceneTest
 {
 	[Fact]
-	public void AFirstStartSeedsTheFieldsAndASecondStartSeedsNothingMore()
+	public void AFirstStartSeedsTheFieldsASecondSeedsNothingMoreAndUnitTestingSavesAndLogsAProfile()
 	{
 		var database = StartDatabase();
 		var fields = Field.FindAll(database);
@@ -18,5 +22,114 @@ public class StartAndDatabaseTests : SceneTest
 		database = StartDatabase();
 		Assert.Equal(5, Field.FindAll(database).Count);
 		Assert.Equal(1, PlayerPrefs.GetInt("DBVersion"));
+
+		var logs = new List<string>();
+		Application.LogCallback log = (text, stackTrace, type) => logs.Add(text);
+		Application.logMessageReceived += log;
+		try
+		{
+			var placed = new GameObject("Unit Testing");
+			placed.SetActive(false);
+			placed.AddComponent<UnitTesting>().database = database;
+			placed.SetActive(true);
+		}
+		finally { Application.logMessageReceived -= log; }
+		Assert.Equal(new[] { "Result:1", "Profiles:1", "Profile:Default2" }, logs);
+		Assert.Equal("Default2", Assert.Single(Profile.FindAll(database)).name);
+	}
+
+	[Theory]
+	[InlineData(false, 0)]
+	[InlineData(true, 5)]
+	public void TheUpgraderSkipsAVersionAlreadyStoredUnderItsKeyUnlessAlwaysUpgrade(bool alwaysUpgrade, int fieldsSeeded)
+	{
+		PlayerPrefs.SetInt("Schema", 1);
+		var database = new GameObject("Database").AddComponent<SimpleSQLManager>();
+		database.schema = (TextAsset)Resources.Load("Database/Schema", typeof(TextAsset));
+		var placed = new GameObject("Upgrader");
+		placed.SetActive(false);
+		var upgrader = placed.AddComponent<DatabaseUpgrader>();
+		upgrader.database = database;
+		upgrader.versionPref = "Schema";
+		upgrader.alwaysUpgrade = alwaysUpgrade;
+		placed.SetActive(true);
+
+		Assert.Equal(fieldsSeeded, Field.FindAll(database).Count);
+		Assert.Equal(1, PlayerPrefs.GetInt("Schema"));
+		Assert.Equal(0, PlayerPrefs.GetInt("DBVersion"));
+	}
+
+	[Fact]
+	public void SaveInsertsARecordWithoutIdUpdatesOneWithAnIdAndDeleteForgetsTheId()
+	{
+		var database = StartDatabase();
+		var profile = new Profile { name = "First" };
+		Assert.Equal(1, profile.Save(database));
+		int id = profile.id;
+		Assert.True(id > 0);
+
+		profile.name = "Renamed";
+		Assert.Equal(1, profile.Save(database));
+		Assert.Equal(id, profile.id);
+		Assert.Equal("Renamed", Assert.Single(Profile.FindAll(database)).name);
+
+		Assert.Equal(1, profile.Delete(database));
+		Assert.Equal(0, profile.id);
+		Assert.Empty(Profile.FindAll(database));
+		Assert.Equal(0, profile.Delete(database));
+
+		// A record with an id is updated, never inserted, even when its row is gone.
+		var gone = new Profile { id = id, name = "Gone" };
+		Assert.Equal(0, gone.Save(database));
+		Assert.Equal(id, gone.id);
+		Assert.Empty(Profile.FindAll(database));
+	}
+
+	[Fact]
+	public void FindAllAndTheProfileCountLeaveOutRowsWithAnIdOfZeroOrBelow()
+	{
+		var database = StartDatabase();
+		foreach (var table in new[] { "profiles", "fields", "sessions" })
+			database.Execute("INSERT INTO " + table + " (id) VALUES (?), (?)", 0, -1);
+		new Profile { name = "Kept" }.Save(database);
+		new Session().Save(database);
+
+		Assert.Equal("Kept", Assert.Single(Profile.FindAll(database)).name);
+		Assert.Equal(5, Field.FindAll(database).Count);
+		Assert.Single(Session.FindAll(database));
+		var count = new FsmInt(-1);
+		new GetProfilesCount { count = count }.OnEnter();
+		Assert.Equal(1, count.Value);
+	}
+}
+
+public class SimpleSQLExtrasTests : SceneTest
+{
+	[Fact]
+	public void QueryGivesADataTableAndWeaponPlayerAndLocationRowsMapFromAQuery()
+	{
+		var database = new GameObject("Database").AddComponent<SimpleSQLManager_WithSystemData>();
+		database.Execute("CREATE TABLE Weapon (WeaponID INTEGER PRIMARY KEY, WeaponName TEXT, Damage REAL, Cost REAL, Weight REAL, WeaponTypeID INTEGER, WeaponTypeDescription TEXT)");
+		database.Execute("CREATE TABLE PlayerStats (PlayerID INTEGER PRIMARY KEY, PlayerName TEXT, TotalKills INTEGER, Points INTEGER)");
+		database.Execute("CREATE TABLE Location (LocationID INTEGER PRIMARY KEY, LocationName TEXT)");
+		database.Execute("INSERT INTO Weapon VALUES (?, ?, ?, ?, ?, ?, ?)", 7, "Bob's Colt", 12.5, 300, 1.25, 2, "Pistol");
+		database.Execute("INSERT INTO Weapon VALUES (?, ?, ?, ?, ?, ?, ?)", 9, "Winchester", 20, 900, 3.5, 3, "Rifle");
+		database.Execute("INSERT INTO PlayerStats (PlayerName, TotalKills, Points) VALUES (?, ?, ?)", "Ann", 3, 40);
+		database.Execute("INSERT INTO Location VALUES (?, ?)", 4, "Range");
+
+		var table = database.Query("SELECT WeaponName, Cost FROM Weapon WHERE Damage > ? ORDER BY WeaponID", 10);
+		Assert.Equal(2, table.Rows.Count);
+		Assert.Equal("Bob's Colt", table.Rows[0]["WeaponName"]);
+		Assert.Equal(900.0, System.Convert.ToDouble(table.Rows[1]["Cost"]));
+
+		var weapon = database.Query<Weapon>("SELECT * FROM Weapon WHERE WeaponID = ?", 7).Single();
+		Assert.Equal(new object[] { "Bob's Colt", 12.5f, 300f, 1.25f, 2, "Pistol" },
+			new object[] { weapon.WeaponName, weapon.Damage, weapon.Cost, weapon.Weight, weapon.WeaponTypeID, weapon.WeaponTypeDescription });
+		var info = database.Query<WeaponInfo>("SELECT * FROM Weapon WHERE WeaponTypeDescription = ?", "Rifle").Single();
+		Assert.Equal(new object[] { 9, "Winchester", 3.5f }, new object[] { info.WeaponID, info.WeaponName, info.Weight });
+		var player = database.Query<PlayerStats>("SELECT * FROM PlayerStats").Single();
+		Assert.Equal(new object[] { 1, "Ann", 3, 40 }, new object[] { player.PlayerID, player.PlayerName, player.TotalKills, player.Points });
+		var location = database.Query<Location>("SELECT * FROM Location").Single();
+		Assert.Equal(new object[] { 4, "Range", 0 }, new object[] { location.LocationID, location.LocationName, location.AdjacentLocations.Count });
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using SimpleSQL;
 using UnityEngine;
 using Xunit;
@@ -29,12 +31,15 @@ public abstract class SceneTest : IDisposable
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}
 
-	/// <summary>Runs the static initialisers of the app's classes again.</summary>
+	/// <summary>Clears the static fields of the app's classes and runs their static initialisers again.</summary>
 	protected static void Reinitialize(params Type[] types)
 	{
 		if (types.Length == 0) types = typeof(Target).Assembly.GetTypes();
+		types = types.Where(t => !t.ContainsGenericParameters).ToArray();
+		foreach (var field in types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+			if (!field.IsLiteral) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 		foreach (var type in types)
-			if (type.TypeInitializer != null && !type.ContainsGenericParameters) type.TypeInitializer.Invoke(null, null);
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
 	}
 
 	/// <summary>The scene's database: SimpleSQLManager with the shipped schema, and DatabaseUpgrader.</summary>

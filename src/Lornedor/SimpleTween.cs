@@ -175,6 +175,7 @@ namespace Lornedor
 			if(timerAgent != null)
 			{
 				timerAgent.Cancel();
+				timerAgent = null;
 			}
 		
 			currentConfiguration = config;
@@ -185,8 +186,9 @@ namespace Lornedor
 			}
 
 			// First waits out the delay on the configured time layer, then Begin starts the actual
-			// tween.
-			timerAgent = TimerDaemon.Begin(new Timer(currentConfiguration.delay, TimeLayer.Layer(currentConfiguration.layer)), Begin);
+			// tween. A delay already over runs Begin at once, which keeps the tween's agent.
+			TimerDaemon.TimerAgent delayAgent = TimerDaemon.Begin(new Timer(currentConfiguration.delay, TimeLayer.Layer(currentConfiguration.layer)), Begin);
+			if(timerAgent == null) timerAgent = delayAgent;
 		}
 		
 		/// <summary>

@@ -36,7 +36,7 @@ namespace HutongGames.PlayMaker.Actions
 			case NamedItem.Option: if(ST.Database.FieldOption.Selected!=null) ST.Database.FieldOption.Selected.name = text.Value; break;
                 // Writes to the default session, which may be created and saved here; the note is
                 // not saved by this action.
-                case NamedItem.Session: ST.Database.Session.GetDefault().notes = text.Value; break;
+                case NamedItem.Session: ST.Database.Session.Notes = ST.Database.Session.GetDefault().notes = text.Value; break;
             }
 		}
 	}
