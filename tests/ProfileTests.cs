@@ -9,31 +9,9 @@ using UnityEngine;
 using Xunit;
 using static ST.Database.Session;
 
-/// <summary>Tests on the selected records, which each starts and ends with none selected.</summary>
+/// <summary>Tests that run the app's actions in states of an FSM.</summary>
 public abstract class SelectionTest : SceneTest
 {
-	/// <summary>
-	/// SceneTest's Reinitialize cannot clear these: their "= null" initialisers are compiled away, so
-	/// there is no static initialiser to run again, and they would carry records from test to test.
-	/// </summary>
-	static void ClearSelections()
-	{
-		Profile.Selected = null;
-		Field.Selected = null;
-		FieldOption.Selected = null;
-		ProfileData.Selected = null;
-		Stage.Selected = null;
-		Target.Current = null;
-	}
-
-	protected SelectionTest() { ClearSelections(); }
-
-	public override void Dispose()
-	{
-		ClearSelections();
-		base.Dispose();
-	}
-
 	/// <summary>Adds a state that the event of its own name enters from any state.</summary>
 	protected static void State(PlayMakerFSM fsm, string name, params FsmStateAction[] actions)
 	{

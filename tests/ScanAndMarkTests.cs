@@ -20,18 +20,6 @@ public class ScanAndMarkTests : SceneTest
 	Transform loader;
 
 	/// <summary>
-	/// As a domain reload does, the app's statics go back to their defaults before their initialisers
-	/// run again: the compiler leaves out initialisers of default values, such as Target.Current = null.
-	/// </summary>
-	public ScanAndMarkTests()
-	{
-		foreach (var type in typeof(Target).Assembly.GetTypes().Where(type => !type.ContainsGenericParameters))
-			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
-		Reinitialize();
-	}
-
-	/// <summary>
 	/// The scene as example/Program.cs joins it: a camera on which a world unit is a pixel, the loader,
 	/// touchpad and marks, targets 1 to 3 under Resources path "Targets", and the FSM fed by the scanner.
 	/// The texts published are kept in found (marked when published off the main thread).
