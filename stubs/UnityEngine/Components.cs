@@ -11,7 +11,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public int cullingMask = -1;
 
@@ -19,20 +18,12 @@ namespace UnityEngine
 		public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled); } }
 		public static Camera mainCamera { get { return main; } }
 		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
-		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
-		/// <summary>Orthographic: the screen's height spans twice orthographicSize, centred on the camera.</summary>
+		/// <summary>As an orthographic camera: the screen's height spans twice orthographicSize, centred on the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			float unit = 2f * orthographicSize / Screen.height;
 			return transform.TransformPoint(new Vector3((position.x - Screen.width * 0.5f) * unit, (position.y - Screen.height * 0.5f) * unit, position.z));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			float unit = 2f * orthographicSize / Screen.height;
-			var local = transform.InverseTransformPoint(position);
-			return new Vector3(local.x / unit + Screen.width * 0.5f, local.y / unit + Screen.height * 0.5f, local.z);
 		}
 	}
 
@@ -76,10 +67,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		bool sleeping;
 
-		public void WakeUp() { sleeping = false; }
-		public bool IsSleeping() { return sleeping; }
+		public void WakeUp() { }
 	}
 
 	public class CharacterJoint : Component { }
@@ -202,7 +191,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleAndCrop }
 
 	[Serializable]
 	public class GUIStyle { }

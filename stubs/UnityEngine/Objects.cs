@@ -42,10 +42,8 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return clone;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Runtime.Instantiate(original); }
 
 		public static void Destroy(Object obj) { Runtime.Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Runtime.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) { return Runtime.FindObjectsOfType(type).FirstOrDefault(); }

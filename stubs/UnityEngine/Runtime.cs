@@ -338,6 +338,5 @@ namespace UnityEngine
 		public static void TouchDown(int fingerId, Vector2 screenPosition) { Input.Finger(fingerId, TouchPhase.Began, screenPosition); }
 		public static void TouchMove(int fingerId, Vector2 screenPosition) { Input.Finger(fingerId, TouchPhase.Moved, screenPosition); }
 		public static void TouchUp(int fingerId) { Input.Finger(fingerId, TouchPhase.Ended, null); }
-		public static void TouchCancel(int fingerId) { Input.Finger(fingerId, TouchPhase.Canceled, null); }
 	}
 }

@@ -11,22 +11,20 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float s_Time, s_DeltaTime;
+		static float s_Time;
 		static int s_FrameCount;
 
 		public static float time { get { return s_Time; } }
-		public static float deltaTime { get { return s_DeltaTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance()
 		{
 			s_FrameCount++;
-			s_DeltaTime = Host.timeStep * timeScale;
-			s_Time += s_DeltaTime;
+			s_Time += Host.timeStep * timeScale;
 		}
 
-		internal static void Reset() { s_Time = 0f; s_DeltaTime = 0f; s_FrameCount = 0; timeScale = 1f; }
+		internal static void Reset() { s_Time = 0f; s_FrameCount = 0; timeScale = 1f; }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -36,7 +34,6 @@ namespace UnityEngine
 		static readonly object Gate = new object();
 
 		public static void Log(object message) { Write(message, LogType.Log); }
-		public static void LogWarning(object message) { Write(message, LogType.Warning); }
 		public static void LogError(object message) { Write(message, LogType.Error); }
 		public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
 
@@ -52,7 +49,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -169,37 +166,26 @@ namespace UnityEngine
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-	}
+	public enum KeyCode { None = 0, Return = 13, Escape = 27 }
 
 	/// <summary>Keys and touches as the host fed them for the coming frame.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
 		static readonly List<Touch> fingers = new List<Touch>();
 		static Touch[] s_Touches = new Touch[0];
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
 		internal static void Press(KeyCode key, bool down)
 		{
-			if (down) { held.Add(key); pressed.Add(key); }
-			else { held.Remove(key); released.Add(key); }
+			(down ? pressed : released).Add(key);
 		}
 
 		internal static void Finger(int id, TouchPhase phase, Vector2? position)
@@ -208,7 +194,6 @@ namespace UnityEngine
 			var touch = index < 0 ? new Touch { fingerId = id } : fingers[index];
 			Vector2 at = position ?? touch.position;
 			if (phase == TouchPhase.Moved && touch.phase == TouchPhase.Began) phase = TouchPhase.Began;
-			touch.deltaPosition = index < 0 ? Vector2.zero : at - touch.position;
 			touch.position = at;
 			touch.phase = phase;
 			if (index < 0) fingers.Add(touch); else fingers[index] = touch;
@@ -228,7 +213,6 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			held.Clear();
 			EndFrame();
 			fingers.Clear();
 		}

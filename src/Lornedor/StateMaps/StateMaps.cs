@@ -131,11 +131,6 @@ namespace Lornedor.StateMaps{
 	/// </summary>
 	public class CollidersMap : Map.Collection
 	{
-		public CollidersMap(Collider[] objects)
-		{
-			Add(objects);
-		}
-		
 		public CollidersMap(MonoBehaviour behaviour)
 		{
 			Add(behaviour.GetComponentsInChildren<Collider>());
@@ -176,11 +171,6 @@ namespace Lornedor.StateMaps{
 	/// </summary>
 	public class ParticlesMap : Map.Collection
 	{
-		public ParticlesMap(ParticleSystem[] objects)
-		{
-			Add(objects);
-		}
-		
 		public ParticlesMap(MonoBehaviour behaviour)
 		{
 			Add(behaviour.GetComponentsInChildren<ParticleSystem>());
@@ -226,11 +216,6 @@ namespace Lornedor.StateMaps{
 	/// </summary>
 	public class BehavioursMap : Map.Collection
 	{
-		public BehavioursMap(MonoBehaviour[] objects)
-		{
-			Add(objects);
-		}
-		
 		public BehavioursMap(MonoBehaviour behaviour)
 		{
 			Add(behaviour.GetComponentsInChildren<MonoBehaviour>());
