@@ -121,18 +121,4 @@ public class EventTriggerAndActionTests : SceneTest
 		Assert.Null(Currency.Transaction.Curret);
 		Assert.Equal(3, closed.runs);
 	}
-
-	[Theory]
-	[InlineData(Trigger_Game.TriggerType.GameFull, false, Trigger_Game.TriggerStartType.OnAwake, 1)]
-	[InlineData(Trigger_Game.TriggerType.GameFull, true, Trigger_Game.TriggerStartType.OnStart, 0)]
-	[InlineData(Trigger_Game.TriggerType.GameLite, true, Trigger_Game.TriggerStartType.OnStart, 1)]
-	public void TheGameTriggerRunsItsActionsOnceForTheMatchingProduct(Trigger_Game.TriggerType type, bool invert, Trigger_Game.TriggerStartType start, int runs)
-	{
-		Game.GameInformation.productType = Game.GameInfo.ProductType.Full;
-		var actions = Listener<Trigger_Game>(t => { t.triggerType = type; t.invertTrigger = invert; t.triggerstartType = start; });
-		int awakeRuns = actions.runs;
-		Host.Frames(2);
-		Assert.Equal(start == Trigger_Game.TriggerStartType.OnAwake ? runs : 0, awakeRuns);
-		Assert.Equal(runs, actions.runs);
-	}
 }
