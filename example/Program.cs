@@ -9,7 +9,6 @@ using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using SimpleSQL;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 static class Program
 {

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A behaviour tree built from BTree's nodes; BTree calls Behave once a frame, which runs the root.
 /// </summary>

@@ -21,7 +21,7 @@ public class StartAndDatabaseTests : SceneTest
 		Reinitialize();
 		database = StartDatabase();
 		Assert.Equal(5, Field.FindAll(database).Count);
-		Assert.Equal(1, PlayerPrefs.GetInt("DBVersion"));
+		Assert.Equal(1, PlayerPrefs.GetInt("DBVersion", 0));
 
 		var logs = new List<string>();
 		Application.LogCallback log = (text, stackTrace, type) => logs.Add(text);
@@ -55,8 +55,8 @@ public class StartAndDatabaseTests : SceneTest
 		placed.SetActive(true);
 
 		Assert.Equal(fieldsSeeded, Field.FindAll(database).Count);
-		Assert.Equal(1, PlayerPrefs.GetInt("Schema"));
-		Assert.Equal(0, PlayerPrefs.GetInt("DBVersion"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Schema", 0));
+		Assert.Equal(0, PlayerPrefs.GetInt("DBVersion", 0));
 	}
 
 	[Fact]
@@ -97,7 +97,7 @@ public class StartAndDatabaseTests : SceneTest
 		Assert.Equal("Kept", Assert.Single(Profile.FindAll(database)).name);
 		Assert.Equal(5, Field.FindAll(database).Count);
 		Assert.Single(Session.FindAll(database));
-		var count = new FsmInt(-1);
+		var count = new FsmInt { Value = -1 };
 		new GetProfilesCount { count = count }.OnEnter();
 		Assert.Equal(1, count.Value);
 	}

@@ -86,7 +86,7 @@ public class EventTriggerAndActionTests : SceneTest
 		var earn = wallet.AddComponent<Action_Currency>();
 		earn.amount = 30;
 		earn.Execute();
-		Assert.Equal(30, PlayerPrefs.GetInt("Cash"));
+		Assert.Equal(30, PlayerPrefs.GetInt("Cash", 0));
 
 		earn.amount = -50;
 		earn.Execute();

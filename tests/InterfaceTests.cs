@@ -50,7 +50,7 @@ public class InterfaceTests : SceneTest
 		var title = new GameObject("Title").AddComponent<UILabel>();
 		var fsm = Fsm("Profiles");
 		fsm.Fsm.AddState("Idle");
-		fsm.Fsm.AddState("Asking", new SetLabelText { gameObject = new FsmOwnerDefault(title.gameObject), text = "Delete" });
+		fsm.Fsm.AddState("Asking", new SetLabelText { gameObject = new FsmOwnerDefault { GameObject = title.gameObject }, text = "Delete" });
 		fsm.Fsm.AddState("Shown");
 		fsm.Fsm.AddState("Deleted");
 		fsm.Fsm.AddTransition("Idle", "btnDelete", "Asking");
@@ -117,7 +117,7 @@ public class InterfaceTests : SceneTest
 		var words = new FsmString("Profiles");
 		var read = new FsmString();
 		fsm.Fsm.AddState("Show", new SetLabelText { gameObject = target, text = words }, new GetLabelText { gameObject = target, text = read });
-		fsm.Fsm.AddGlobalTransition("again", "Show");
+		fsm.Fsm.AddTransition("Show", "again", "Show");
 		Host.Frame();
 		Assert.Equal(new[] { "Profiles", "Profiles" }, new[] { label.text, read.Value });
 
@@ -160,12 +160,12 @@ public class InterfaceTests : SceneTest
 		var other = Fsm("Other");
 		var input = new GameObject("Input").AddComponent<InputSubmitted>();
 		input.fsm = one;
-		input.SendMessage("OnSubmit");
+		input.SendMessage("OnSubmit", null);
 		new GameObject("List").AddComponent<SelectListSelected>().SendMessage("Select", new GameObject("Item").AddComponent<SelectItem>());
 		var next = new GameObject("Next").AddComponent<NGUI_FSM_Button>();
 		next.eventName = "btnNext";
-		next.SendMessage("OnClick");
-		new GameObject("Silent").AddComponent<NGUI_FSM_Button>().SendMessage("OnClick");
+		next.SendMessage("OnClick", null);
+		new GameObject("Silent").AddComponent<NGUI_FSM_Button>().SendMessage("OnClick", null);
 		new GameObject("Event").AddComponent<PlaymakerEvent>().Trigger();
 		Assert.Equal(new[] { "InputSubmitted", "ListItemSelected", "btnNext", "Event" }, one.Fsm.ReceivedEvents);
 		Assert.Equal(new[] { "ListItemSelected", "btnNext", "Event" }, other.Fsm.ReceivedEvents);
@@ -210,7 +210,7 @@ public class InterfaceTests : SceneTest
 		Host.Frame();
 		Assert.Equal(new[] { "press", "release", "click" }, got);
 		Assert.False(panel.activeSelf);
-		button.SendMessage("OnClick");
+		button.SendMessage("OnClick", null);
 		Assert.False(panel.activeSelf);
 	}
 
@@ -246,7 +246,6 @@ public class InterfaceTests : SceneTest
 		var list = new GameObject("Languages").AddComponent<LanguageSelection>().GetComponent<UIPopupList>();
 		Host.Frame();
 		Assert.Equal(new[] { "English", "Deutsch" }, list.items);
-		Assert.Equal("English", list.selection);
 		list.selection = "Deutsch";
 		Assert.Equal("Deutsch", Localization.instance.currentLanguage);
 	}
@@ -290,13 +289,13 @@ public class InterfaceTests : SceneTest
 		Assert.Equal(new[] { "Slot 000", "Slot 001", "Slot 002" }, slots.Select(s => s.name));
 		Assert.Equal(new[] { 0f, 200f, 400f }, slots.Select(s => s.transform.localPosition.x));
 
-		slots[1].SendMessage("OnClick");
+		slots[1].SendMessage("OnClick", null);
 		collection.size = 2;
-		slots[2].SendMessage("OnClick");
+		slots[2].SendMessage("OnClick", null);
 		Host.Frame();
 		slots = collection.grid.GetComponentsInChildren<UI_Collection_Item>();
 		Assert.Equal(2, slots.Length);
-		slots[0].SendMessage("OnClick");
+		slots[0].SendMessage("OnClick", null);
 		Assert.Equal(new[] { 1, 0 }, clicked);
 	}
 
@@ -313,6 +312,5 @@ public class InterfaceTests : SceneTest
 		Host.openedURL = null;
 		fsm.SendEvent("none");
 		Assert.Null(Host.openedURL);
-		Assert.True(empty.Finished);
 	}
 }

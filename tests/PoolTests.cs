@@ -30,7 +30,7 @@ public class PoolTests : SceneTest
 		crate.cachedCount = 2;
 		prefab.AddComponent<BoxCollider>();
 		prefab.AddComponent<SphereCollider>().enabled = false;
-		prefab.AddComponent<MeshRenderer>();
+		prefab.AddComponent<Renderer>();
 		prefab.AddComponent<Rigidbody>();
 		prefab.AddComponent<Ticker>();
 		crate.Precache();
@@ -40,12 +40,12 @@ public class PoolTests : SceneTest
 		var copy = (CachedObject)crate.Retrieve();
 		Assert.Equal("Crate 001", copy.name);
 		Assert.Equal("Active", copy.transform.parent.name);
-		Assert.False(copy.collider.enabled || copy.renderer.enabled || copy.GetComponent<Ticker>().enabled);
+		Assert.False(copy.collider.enabled || copy.GetComponent<Renderer>().enabled || copy.GetComponent<Ticker>().enabled);
 		Assert.True(copy.rigidbody.isKinematic);
 
 		copy.Restore();
 		Host.Frames(2);
-		Assert.Equal(new[] { true, false, true, false }, new[] { copy.collider.enabled, copy.GetComponent<SphereCollider>().enabled, copy.renderer.enabled, copy.rigidbody.isKinematic });
+		Assert.Equal(new[] { true, false, true, false }, new[] { copy.collider.enabled, copy.GetComponent<SphereCollider>().enabled, copy.GetComponent<Renderer>().enabled, copy.rigidbody.isKinematic });
 		Assert.Equal(2, copy.GetComponent<Ticker>().updates);
 		Assert.Null(copy.Retrieve());
 
@@ -66,7 +66,7 @@ public class PoolTests : SceneTest
 		prefab.AddComponent<ParticleSystem>().Play();
 		GlobalAssetCache.Submit(ball);
 		var cache = GlobalAssetCache.Find(ball);
-		Assert.Equal(2, Parked("Ball").childCount);
+		Assert.Equal(2, Parked("Ball").Cast<Transform>().Count());
 
 		var copy = (Pooled)GlobalAssetCache.Retrieve(ball);
 		Assert.Equal(new[] { 2, 1, 1 }, new[] { cache.size, cache.active, cache.inactive });

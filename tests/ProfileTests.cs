@@ -36,7 +36,7 @@ public class ProfileTests : SelectionTest
 			new SetItemName { text = name, namedOption = NamedItem.Profile },
 			new SaveItem { selectableItems = SelectableItems.Profile },
 			new GetItemId { itemId = id, selectableItems = SelectableItems.Profile });
-		State(fsm, "Unselect", new FindItem { itemId = new FsmInt(-1), selectableItems = SelectableItems.Profile },
+		State(fsm, "Unselect", new FindItem { itemId = new FsmInt { Value = -1 }, selectableItems = SelectableItems.Profile },
 			new SaveItem { selectableItems = SelectableItems.Profile });
 		State(fsm, "Find", new FindItem { itemId = id, selectableItems = SelectableItems.Profile },
 			new GetItemName { text = read, namedOption = NamedItem.Profile },
@@ -100,14 +100,14 @@ public class WeaponAttributeTests : SelectionTest
 			new NewItem { selectableItems = SelectableItems.ProfileData }, new SaveItem { selectableItems = SelectableItems.ProfileData });
 		State(fsm, "Custom", new NewItem { selectableItems = SelectableItems.Option },
 			new SetItemName { text = custom, namedOption = NamedItem.Option }, new SaveItem { selectableItems = SelectableItems.Option });
-		State(fsm, "Reload", new ReloadList { gameObject = new FsmOwnerDefault(list.gameObject) });
+		State(fsm, "Reload", new ReloadList { gameObject = new FsmOwnerDefault { GameObject = list.gameObject } });
 		Host.Frame();
 
 		var items = list.grid.transform.Cast<Transform>().Select(t => t.GetComponent<ListItem>()).ToList();
 		Assert.Equal(new[] { "Weapon Name", "Type", "Sights", "Caliber", "Magazine Size" }, items.Select(i => i.label.text));
 		Assert.Equal(new[] { 0f, 200f, 400f, 600f, 800f }, items.Select(i => i.transform.localPosition.x));
 
-		items[1].SendMessage("OnClick");
+		items[1].SendMessage("OnClick", null);
 		Assert.Equal("Type", Field.Selected.name);
 		Assert.Equal("ListItemSelected", fsm.Fsm.ActiveStateName);
 		Assert.Equal("Type", fieldName.Value);
@@ -125,8 +125,9 @@ public class WeaponAttributeTests : SelectionTest
 
 		new Field { name = "Barrel" }.Save(database);
 		fsm.SendEvent("Reload");
-		Assert.Equal(6, list.grid.transform.childCount);
-		Assert.Equal("Barrel", list.grid.transform.GetChild(5).GetComponent<ListItem>().label.text);
+		var rows = list.grid.transform.Cast<Transform>().ToArray();
+		Assert.Equal(6, rows.Length);
+		Assert.Equal("Barrel", rows[5].GetComponent<ListItem>().label.text);
 	}
 
 	[Fact]
@@ -185,7 +186,7 @@ public class SessionTests : SelectionTest
 		var fsm = new GameObject("FSM").AddComponent<PlayMakerFSM>();
 		State(fsm, "Notes", new SetItemName { text = notes, namedOption = NamedItem.Session },
 			new SaveItem { selectableItems = SelectableItems.Session }, new GetItemName { text = read, namedOption = NamedItem.Session });
-		State(fsm, "Load", new LoadTarget { targetId = new FsmInt(2) });
+		State(fsm, "Load", new LoadTarget { targetId = new FsmInt { Value = 2 } });
 		State(fsm, "New session", new NewItem { selectableItems = SelectableItems.Session }, new SaveItem { selectableItems = SelectableItems.Session });
 		Host.Frame();
 

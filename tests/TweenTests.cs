@@ -25,8 +25,7 @@ public class TweenAndTimerTests : SceneTest
 		open.configuration = "Open";
 		var lid = Tween("Lid", new Configuration { duration = 0.1f, pE = new Vector3(0, 2, 0) });
 		lid.transform.localPosition = new Vector3(0, 1, 0);
-		var lift = new GameObject("Lift").AddComponent<Transfigure>();
-		lift.tween = lid;
+		var lift = lid.gameObject.AddComponent<Transfigure>();
 		var fsm = new GameObject("FSM").AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Open", new TransfigureExecution { transfigures = new[] { open, lift } });
 

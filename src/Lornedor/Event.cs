@@ -13,12 +13,6 @@ public class Event
         
         _Delegate += thisDelegate;
     }
-    public void Unsubscribe(EventDelegate thisDelegate)
-    {
-        if (thisDelegate == null) { return; }
-        
-        _Delegate -= thisDelegate;
-    }
     /// <summary>
     /// Calls the subscribers of the moment, so one may subscribe or unsubscribe meanwhile.
     /// </summary>
@@ -26,6 +20,6 @@ public class Event
     {
         if (_Delegate != null) { _Delegate(); }
     }
-    //-----------------------------------------------// Subscribe/Unsubscribe
+    //-----------------------------------------------// Subscribe
 }
 }

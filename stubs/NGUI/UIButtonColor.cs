@@ -16,7 +16,6 @@ public class UIButtonColor : MonoBehaviour
 	public Color defaultColor
 	{
 		get { return mColor; }
-		set { mColor = value; }
 	}
 
 	void Start()

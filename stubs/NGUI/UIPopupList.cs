@@ -14,7 +14,6 @@ public class UIPopupList : MonoBehaviour
 
 	public string selection
 	{
-		get { return mSelectedItem; }
 		set
 		{
 			if (mSelectedItem == value) return;

@@ -19,37 +19,27 @@ namespace HutongGames.PlayMaker
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute
 	{
-		public readonly string category;
-
 		public ActionCategoryAttribute(string category)
 		{
-			this.category = category;
 		}
 
 		public ActionCategoryAttribute(ActionCategory category)
 		{
-			this.category = category.ToString();
 		}
 	}
 
 	public sealed class TooltipAttribute : Attribute
 	{
-		public readonly string text;
-
 		public TooltipAttribute(string text)
 		{
-			this.text = text;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class UIHintAttribute : Attribute
 	{
-		public readonly UIHint hint;
-
 		public UIHintAttribute(UIHint hint)
 		{
-			this.hint = hint;
 		}
 	}
 

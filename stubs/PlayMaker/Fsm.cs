@@ -1,7 +1,7 @@
 // Stand-in for the PlayMaker plug-in: the finite state machine that a PlayMakerFSM runs.
 // States hold actions; a transition leads from a state to another on an event's name, and a
 // global transition leads there from any state. Entering a state gives each of its actions this
-// FSM and its owner and runs their OnEnter in order. An event sent while a state is being entered
+// FSM and runs their OnEnter in order. An event sent while a state is being entered
 // (by one of its actions) is taken after that action's OnEnter returns: when it leads to another
 // state, the rest of the exited state's actions are not run.
 //
@@ -122,8 +122,6 @@ namespace HutongGames.PlayMaker
 			foreach (FsmStateAction action in state.actions)
 			{
 				action.Fsm = this;
-				action.Owner = owner.gameObject;
-				action.Finished = false;
 			}
 			foreach (FsmStateAction action in state.actions)
 			{

@@ -1,18 +1,10 @@
 // Stand-in for the PlayMaker plug-in: the base of the actions that a state runs when it is entered.
-using UnityEngine;
-
 namespace HutongGames.PlayMaker
 {
 	public abstract class FsmStateAction
 	{
 		/// <summary>The FSM running the action; set when its state is entered.</summary>
 		public Fsm Fsm { get; internal set; }
-
-		/// <summary>The GameObject of that FSM.</summary>
-		public GameObject Owner { get; internal set; }
-
-		/// <summary>Set by Finish; cleared each time the state is entered.</summary>
-		public bool Finished { get; internal set; }
 
 		/// <summary>Puts the action's fields to their defaults. The FSM never calls it; a host may.</summary>
 		public virtual void Reset()
@@ -25,7 +17,6 @@ namespace HutongGames.PlayMaker
 
 		public void Finish()
 		{
-			Finished = true;
 		}
 	}
 }

@@ -31,16 +31,6 @@ namespace HutongGames.PlayMaker
 		public FsmInt()
 		{
 		}
-
-		public FsmInt(int value)
-		{
-			Value = value;
-		}
-
-		public static implicit operator FsmInt(int value)
-		{
-			return new FsmInt(value);
-		}
 	}
 
 	/// <summary>An event by name; an FSM's transitions are keyed on the name.</summary>
@@ -59,14 +49,5 @@ namespace HutongGames.PlayMaker
 	{
 		/// <summary>Null means the owner of the FSM.</summary>
 		public GameObject GameObject;
-
-		public FsmOwnerDefault()
-		{
-		}
-
-		public FsmOwnerDefault(GameObject gameObject)
-		{
-			GameObject = gameObject;
-		}
 	}
 }

@@ -78,7 +78,6 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class MeshRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
 
 	public class ParticleSystem : Component
@@ -117,10 +116,7 @@ namespace UnityEngine
 		public virtual int height { get; protected set; }
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
 	public struct WebCamDevice
 	{
@@ -208,8 +204,8 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-		public static Color color { get; set; } = Color.white;
+		public static Matrix4x4 matrix { set { } }
+		public static Color color { set { } }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 

@@ -34,21 +34,12 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			var clone = Runtime.Instantiate(original);
-			Transform t = clone is GameObject go ? go.transform : ((Component)clone).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return clone;
-		}
 
 		public static void Destroy(Object obj) { Runtime.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) { return Runtime.FindObjectsOfType(type).FirstOrDefault(); }
 		public static Object[] FindObjectsOfType(Type type) { return Runtime.FindObjectsOfType(type).ToArray(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Runtime.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
 
@@ -62,7 +53,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool asset)
@@ -122,10 +112,7 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Runtime.SendMessage(this, methodName, value, options); }
@@ -140,19 +127,14 @@ namespace UnityEngine
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public Collider collider { get { return m_GameObject.collider; } }
 		public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
 		public AudioSource audio { get { return m_GameObject.audio; } }
-		public Renderer renderer { get { return m_GameObject.renderer; } }
-		public Camera camera { get { return m_GameObject.camera; } }
 
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }

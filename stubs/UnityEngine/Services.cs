@@ -112,7 +112,6 @@ namespace UnityEngine
 
 		internal static void Reload() { s_Values = null; }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out int value) ? value : defaultValue; }
 
 		public static void SetInt(string key, int value)
@@ -130,8 +129,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
 		public static Object Load(string path, Type type) { return Find(path, type, false).FirstOrDefault(); }
 
 		public static Object[] LoadAll(string path, Type type) { return Find(path, type, true).ToArray(); }

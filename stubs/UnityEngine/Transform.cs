@@ -67,8 +67,6 @@ namespace UnityEngine
 		static float Divide(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 
 		/// <summary>Walks the children by index, so a child moved away during the walk does not stop it.</summary>
 		public IEnumerator GetEnumerator()

@@ -10,7 +10,6 @@ namespace ZXing
 		{
 			public bool TryHarder
 			{
-				get { return reader.Options.TryHarder; }
 				set { reader.Options.TryHarder = value; }
 			}
 

@@ -13,13 +13,6 @@ namespace com.google.zxing
 			Text = text;
 		}
 	}
-
-	public class ReaderException : System.Exception
-	{
-		public ReaderException(string message) : base(message)
-		{
-		}
-	}
 }
 
 namespace com.google.zxing.qrcode
@@ -31,7 +24,7 @@ namespace com.google.zxing.qrcode
 			ZXing.BinaryBitmap bitmap = new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(new GreyLuminanceSource(data, width, height)));
 			ZXing.Result result = new ZXing.QrCode.QRCodeReader().decode(bitmap);
 			if (result == null)
-				throw new ReaderException("No QR code found");
+				throw new System.Exception("No QR code found");
 			return new Result(result.Text);
 		}
 	}
