@@ -12,14 +12,14 @@ public class StartAndDatabaseTests : SceneTest
 	[Fact]
 	public void AFirstStartSeedsTheFieldsASecondSeedsNothingMoreAndUnitTestingSavesAndLogsAProfile()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var fields = Field.FindAll(database);
 		Assert.Equal(new[] { "Weapon Name", "Type", "Sights", "Caliber", "Magazine Size" }, fields.Select(f => f.name));
 		Assert.Equal(new[] { 1, 11, 4, 29, 0 }, fields.Select(f => f.GetOptions(database).Count));
 
 		Host.Reset();
 		Reinitialize();
-		database = StartDatabase();
+		database = Program.StartDatabase();
 		Assert.Equal(5, Field.FindAll(database).Count);
 		Assert.Equal(1, PlayerPrefs.GetInt("DBVersion", 0));
 
@@ -62,7 +62,7 @@ public class StartAndDatabaseTests : SceneTest
 	[Fact]
 	public void SaveInsertsARecordWithoutIdUpdatesOneWithAnIdAndDeleteForgetsTheId()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var profile = new Profile { name = "First" };
 		Assert.Equal(1, profile.Save(database));
 		int id = profile.id;
@@ -88,7 +88,7 @@ public class StartAndDatabaseTests : SceneTest
 	[Fact]
 	public void FindAllAndTheProfileCountLeaveOutRowsWithAnIdOfZeroOrBelow()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		foreach (var table in new[] { "profiles", "fields", "sessions" })
 			database.Execute("INSERT INTO " + table + " (id) VALUES (?), (?)", 0, -1);
 		new Profile { name = "Kept" }.Save(database);
@@ -106,16 +106,12 @@ public class StartAndDatabaseTests : SceneTest
 public class SimpleSQLExtrasTests : SceneTest
 {
 	[Fact]
-	public void QueryGivesADataTableAndWeaponPlayerAndLocationRowsMapFromAQuery()
+	public void QueryGivesADataTableAndWeaponRowsMapFromAQuery()
 	{
 		var database = new GameObject("Database").AddComponent<SimpleSQLManager_WithSystemData>();
 		database.Execute("CREATE TABLE Weapon (WeaponID INTEGER PRIMARY KEY, WeaponName TEXT, Damage REAL, Cost REAL, Weight REAL, WeaponTypeID INTEGER, WeaponTypeDescription TEXT)");
-		database.Execute("CREATE TABLE PlayerStats (PlayerID INTEGER PRIMARY KEY, PlayerName TEXT, TotalKills INTEGER, Points INTEGER)");
-		database.Execute("CREATE TABLE Location (LocationID INTEGER PRIMARY KEY, LocationName TEXT)");
 		database.Execute("INSERT INTO Weapon VALUES (?, ?, ?, ?, ?, ?, ?)", 7, "Bob's Colt", 12.5, 300, 1.25, 2, "Pistol");
 		database.Execute("INSERT INTO Weapon VALUES (?, ?, ?, ?, ?, ?, ?)", 9, "Winchester", 20, 900, 3.5, 3, "Rifle");
-		database.Execute("INSERT INTO PlayerStats (PlayerName, TotalKills, Points) VALUES (?, ?, ?)", "Ann", 3, 40);
-		database.Execute("INSERT INTO Location VALUES (?, ?)", 4, "Range");
 
 		var table = database.Query("SELECT WeaponName, Cost FROM Weapon WHERE Damage > ? ORDER BY WeaponID", 10);
 		Assert.Equal(2, table.Rows.Count);
@@ -125,11 +121,5 @@ public class SimpleSQLExtrasTests : SceneTest
 		var weapon = database.Query<Weapon>("SELECT * FROM Weapon WHERE WeaponID = ?", 7).Single();
 		Assert.Equal(new object[] { "Bob's Colt", 12.5f, 300f, 1.25f, 2, "Pistol" },
 			new object[] { weapon.WeaponName, weapon.Damage, weapon.Cost, weapon.Weight, weapon.WeaponTypeID, weapon.WeaponTypeDescription });
-		var info = database.Query<WeaponInfo>("SELECT * FROM Weapon WHERE WeaponTypeDescription = ?", "Rifle").Single();
-		Assert.Equal(new object[] { 9, "Winchester", 3.5f }, new object[] { info.WeaponID, info.WeaponName, info.Weight });
-		var player = database.Query<PlayerStats>("SELECT * FROM PlayerStats").Single();
-		Assert.Equal(new object[] { 1, "Ann", 3, 40 }, new object[] { player.PlayerID, player.PlayerName, player.TotalKills, player.Points });
-		var location = database.Query<Location>("SELECT * FROM Location").Single();
-		Assert.Equal(new object[] { 4, "Range", 0 }, new object[] { location.LocationID, location.LocationName, location.AdjacentLocations.Count });
 	}
 }

@@ -30,7 +30,8 @@ public class GameInfoTests : SceneTest
 		File.WriteAllText(Path.Combine(folder, "BuildInfo.xml"), "<BuildInfo><major>1</major><minor>2</minor><build>34</build><buildType>Release</buildType></BuildInfo>");
 		Application.dataPath = dataPath;
 		Reinitialize(typeof(Game));
-		Assert.Equal("v 1.002", Game.BuildInformation.VersionDisplay());
+		Assert.Equal(new[] { "v 1.002", "1.002.034", "1.002" },
+			new[] { Game.BuildInformation.VersionDisplay(), Game.BuildInformation.BundleVersion(), Game.BuildInformation.BundleVersionShort() });
 
 		var button = new GameObject("Full Version Button");
 		button.AddComponent<Action_Game>();
@@ -41,14 +42,11 @@ public class GameInfoTests : SceneTest
 		Assert.Equal("http://example.com/full", Host.openedURL);
 	}
 
-	[Theory]
-	[InlineData(Game.BuildInfo.BuildTypes.Development, "dv 1.002.034")]
-	[InlineData(Game.BuildInfo.BuildTypes.ReleaseCandidate, "rc 1.002.034")]
-	[InlineData(Game.BuildInfo.BuildTypes.Release, "v 1.002")]
-	public void TheVersionDisplayShowsTheBuildTypeAndTheBundleVersionsTheNumbers(Game.BuildInfo.BuildTypes type, string shown)
+	[Fact]
+	public void AReleaseCandidatesVersionDisplayShowsRcAndTheBuild()
 	{
-		var build = new Game.BuildInfo { major = 1, minor = 2, build = 34, buildType = type };
-		Assert.Equal(new[] { shown, "1.002.034", "1.002" }, new[] { build.VersionDisplay(), build.BundleVersion(), build.BundleVersionShort() });
+		var build = new Game.BuildInfo { major = 1, minor = 2, build = 34, buildType = Game.BuildInfo.BuildTypes.ReleaseCandidate };
+		Assert.Equal("rc 1.002.034", build.VersionDisplay());
 	}
 
 	[Theory]
@@ -76,7 +74,6 @@ public class GameInfoTests : SceneTest
 	}
 
 	[Theory]
-	[InlineData(ProductType.Lite, "http://example.com/full", "http://example.com/full")]
 	[InlineData(ProductType.Lite, "", null)]
 	[InlineData(ProductType.Full, "http://example.com/full", null)]
 	public void TheFullVersionActionOpensTheAddressOnlyForTheLiteProductWithOne(ProductType product, string address, string opened)

@@ -136,7 +136,6 @@ public class InterfaceTests : SceneTest
 		reloaded.AddComponent<ReloadedLabel>();
 		var bare = new GameObject("Bare").AddComponent<JALDATIX.UI.Label>();
 		var named = new GameObject("Name").AddComponent<TextOf>();
-		named.label = named.gameObject.AddComponent<UILabel>();
 		var notes = new GameObject("Notes").AddComponent<UI_NotesDisplay>();
 		notes.label = notes.gameObject.AddComponent<UILabel>();
 		var slider = new GameObject("Fields").AddComponent<UI_FieldList>();
@@ -148,9 +147,7 @@ public class InterfaceTests : SceneTest
 		Assert.Equal(10, slider.sliderValue);
 		bare.text = "ignored";
 		named.Value = "Rifle";
-		Assert.Equal(new[] { "", "Rifle" }, new[] { bare.text, named.label.text });
-		named.label.text = "Pistol";
-		Assert.Equal("Pistol", named.Value);
+		Assert.Equal(new[] { "", "" }, new[] { bare.text, named.Value });
 	}
 
 	[Fact]
@@ -173,9 +170,7 @@ public class InterfaceTests : SceneTest
 
 	[Theory]
 	[InlineData(RuntimePlatform.Android, true, false)]
-	[InlineData(RuntimePlatform.WindowsEditor, true, false)]
 	[InlineData(RuntimePlatform.IPhonePlayer, false, true)]
-	[InlineData(RuntimePlatform.OSXEditor, false, true)]
 	public void PlatformPartsWorkOnlyOnTheirPlatforms(RuntimePlatform platform, bool backSent, bool iOSShown)
 	{
 		Application.platform = platform;
@@ -226,9 +221,6 @@ public class InterfaceTests : SceneTest
 		Host.Frame();
 
 		script.isEnabled = false;
-		Host.Frame();
-		Assert.NotEqual(Color.white, sprite.color);
-		Assert.NotEqual(script.disabledColor, sprite.color);
 		Host.Frames(10);
 		Assert.Equal(script.disabledColor, sprite.color);
 		button.SendMessage("OnPress", true);

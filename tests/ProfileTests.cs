@@ -2,7 +2,6 @@ using System.Linq;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using JALDATIX.UI.Lists;
-using SimpleSQL;
 using ST.Database;
 using ST.UI.Lists;
 using UnityEngine;
@@ -25,7 +24,7 @@ public class ProfileTests : SelectionTest
 	[Fact]
 	public void TheProfileActionsCreateNameSaveFindAndCountProfiles()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var name = new FsmString("Bob's rifle");
 		var read = new FsmString();
 		var id = new FsmInt();
@@ -60,7 +59,7 @@ public class ProfileTests : SelectionTest
 	[Fact]
 	public void GetDefaultKeepsTheSelectionElsePicksTheFirstProfileElseMakesOne()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var made = Profile.GetDefault();
 		Assert.Equal("Default", Assert.Single(Profile.FindAll(database)).name);
 
@@ -79,7 +78,7 @@ public class WeaponAttributeTests : SelectionTest
 	[Fact]
 	public void TheFieldListSelectsAFieldOnAClickKeepsOneChosenOptionForItTakesACustomOptionAndReloads()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var prefab = Host.Prefab("Item");
 		var prefabItem = prefab.AddComponent<ListItem>();
 		prefabItem.label = prefab.AddComponent<UILabel>();
@@ -133,7 +132,7 @@ public class WeaponAttributeTests : SelectionTest
 	[Fact]
 	public void SaveItemProfileDataNeedsEverySelectionAndReplacesOnlyTheSameFieldOfTheSameProfile()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		var fields = Field.FindAll(database);
 		var save = new SaveItem { selectableItems = SelectableItems.ProfileData };
 		var mine = Profile.GetDefault();
@@ -171,12 +170,8 @@ public class SessionTests : SelectionTest
 	[Fact]
 	public void TheDefaultSessionKeepsItsNotesAndSessionsStagesAndMarksAreFoundByTheirOwners()
 	{
-		var database = StartDatabase();
-		new GameObject("Marks").AddComponent<MarkManager>();
-		new GameObject("Target Loader").AddComponent<TargetLoader>();
-		var prefab = Host.Prefab("Target 2").AddComponent<Target>();
-		prefab.id = 2;
-		Host.Register("Targets/Target 2", prefab.gameObject);
+		var database = Program.StartDatabase();
+		Program.StartScene(new FsmString(), new FsmInt());
 		Reinitialize(typeof(Targets));
 		var label = new GameObject("Notes").AddComponent<UILabel>();
 		label.gameObject.AddComponent<UI_NotesDisplay>().label = label;

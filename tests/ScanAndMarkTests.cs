@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using ST.Database;
 using UnityEngine;
 using Xunit;
@@ -17,45 +15,17 @@ public class ScanAndMarkTests : SceneTest
 	readonly List<string> found = new List<string>();
 	readonly FsmString url = new FsmString();
 	readonly FsmInt targetId = new FsmInt();
-	Transform loader;
 
 	/// <summary>
-	/// The scene as example/Program.cs joins it: a camera on which a world unit is a pixel, the loader,
-	/// touchpad and marks, targets 1 to 3 under Resources path "Targets", and the FSM fed by the scanner.
-	/// The texts published are kept in found (marked when published off the main thread).
+	/// The scene as example/Program.cs joins it; the texts published are kept in found (marked when
+	/// published off the main thread).
 	/// </summary>
 	PlayMakerFSM StartScene()
 	{
-		new GameObject("Camera").AddComponent<Camera>().orthographicSize = Screen.height / 2f;
-		loader = new GameObject("Target Loader").AddComponent<TargetLoader>().transform;
-		new GameObject("Touchpad").AddComponent<NguiTouchpad>();
-		new GameObject("Marks").AddComponent<MarkManager>();
-		for (int id = 1; id <= 3; id++)
-		{
-			var prefab = Host.Prefab("Target " + id).AddComponent<Target>();
-			prefab.id = id;
-			prefab.scaleMax = Vector3.one * 3f;
-			Host.Register("Targets/Target " + id, prefab.gameObject);
-		}
+		var fsm = Program.StartScene(url, targetId);
 		Reinitialize(typeof(Targets));
-
-		var fsm = new GameObject("FSM").AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Scan");
-		fsm.Fsm.AddState("Check", new ParseTargetId { targetUrl = url, targetId = targetId },
-			new TargetAvailability { targetId = targetId, validEvent = new FsmEvent("Valid"), invalidEvent = new FsmEvent("Invalid") });
-		fsm.Fsm.AddState("Load", new LoadTarget { targetId = targetId });
-		fsm.Fsm.AddState("Unknown");
-		fsm.Fsm.AddTransition("Scan", "QRFound", "Check");
-		fsm.Fsm.AddTransition("Check", "Valid", "Load");
-		fsm.Fsm.AddTransition("Check", "Invalid", "Unknown");
 		var main = Thread.CurrentThread;
-		QRScanner.Event_QRFound.Subscribe((Action<string>)(text =>
-		{
-			found.Add(Thread.CurrentThread == main ? text : "off the main thread: " + text);
-			url.Value = text;
-			fsm.SendEvent("QRFound");
-		}));
-		Host.Frame();
+		QRScanner.Event_QRFound.Subscribe((Action<string>)(text => found.Add(Thread.CurrentThread == main ? text : "off the main thread: " + text)));
 		return fsm;
 	}
 
@@ -81,6 +51,16 @@ public class ScanAndMarkTests : SceneTest
 		Host.TouchDown(finger, at);
 		Host.Frames((int)Math.Ceiling(seconds / Host.timeStep));
 		Host.TouchUp(finger);
+		Host.Frame();
+	}
+
+	/// <summary>Two fingers 100 pixels apart on the screen's middle row; then the second moves to x.</summary>
+	static void Pinch(float x)
+	{
+		Host.TouchDown(1, new Vector2(270, 480));
+		Host.TouchDown(2, new Vector2(370, 480));
+		Host.Frame();
+		Host.TouchMove(2, new Vector2(x, 480));
 		Host.Frame();
 	}
 
@@ -120,7 +100,7 @@ public class ScanAndMarkTests : SceneTest
 		Host.Frames(3);
 		Assert.Single(found);
 		Assert.Equal(2, Target.Current.id);
-		Assert.Same(loader, Target.Current.transform.parent);
+		Assert.NotNull(Target.Current.transform.parent.GetComponent<TargetLoader>());
 		Assert.True(old == null);
 		Assert.Single(Object.FindObjectsOfType(typeof(Target)));
 	}
@@ -181,7 +161,7 @@ public class ScanAndMarkTests : SceneTest
 	[Fact]
 	public void HeldTouchesMarkTheLoadedTargetWhileDragAndPinchMoveItWithinItsClamps()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		StartScene();
 		var counter = new GameObject("Hole Count");
 		counter.SetActive(false);
@@ -211,11 +191,7 @@ public class ScanAndMarkTests : SceneTest
 		Assert.Equal("1", label.text);
 
 		// Fingers 100 apart moving to 150 apart zoom by 1.5 around their centre, world (25, 0).
-		Host.TouchDown(1, new Vector2(270, 480));
-		Host.TouchDown(2, new Vector2(370, 480));
-		Host.Frame();
-		Host.TouchMove(2, new Vector2(420, 480));
-		Host.Frame();
+		Pinch(420);
 		Near(Vector3.one * 1.5f, target.transform.localScale);
 		Near(new Vector3(-12.5f, 0), target.transform.localPosition);
 		Host.TouchUp(1);
@@ -249,11 +225,7 @@ public class ScanAndMarkTests : SceneTest
 		TargetLoader.Load(1);
 		Host.Frame();
 		var target = Target.Current;
-		Host.TouchDown(1, new Vector2(270, 480));
-		Host.TouchDown(2, new Vector2(370, 480));
-		Host.Frame();
-		Host.TouchMove(2, new Vector2(1370, 480));
-		Host.Frame();
+		Pinch(1370);
 		Near(Vector3.one * 3, target.transform.localScale);
 		Host.TouchMove(2, new Vector2(280, 480));
 		Host.Frame();
@@ -273,7 +245,7 @@ public class ScanAndMarkTests : SceneTest
 	[Fact]
 	public void ATargetLoadedInPlaceOfAnotherTakesTheMarks()
 	{
-		var database = StartDatabase();
+		var database = Program.StartDatabase();
 		StartScene();
 		TargetLoader.Load(1);
 		Host.Frame();

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using SimpleSQL;
 using UnityEngine;
 using Xunit;
 
@@ -40,17 +39,5 @@ public abstract class SceneTest : IDisposable
 			if (!field.IsLiteral) field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 		foreach (var type in types)
 			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
-	}
-
-	/// <summary>The scene's database: SimpleSQLManager with the shipped schema, and DatabaseUpgrader.</summary>
-	protected static SimpleSQLManager StartDatabase()
-	{
-		var database = new GameObject("Database").AddComponent<SimpleSQLManager>();
-		database.schema = (TextAsset)Resources.Load("Database/Schema", typeof(TextAsset));
-		var upgrader = new GameObject("Upgrader");
-		upgrader.SetActive(false);
-		upgrader.AddComponent<DatabaseUpgrader>().database = database;
-		upgrader.SetActive(true);
-		return database;
 	}
 }
