@@ -14,7 +14,7 @@ public class Event
         _Delegate += thisDelegate;
     }
     /// <summary>
-    /// Calls the subscribers of the moment, so one may subscribe or unsubscribe meanwhile.
+    /// Calls the subscribers of the moment, so one may subscribe meanwhile.
     /// </summary>
     public void Trigger()
     {

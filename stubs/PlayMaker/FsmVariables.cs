@@ -27,10 +27,6 @@ namespace HutongGames.PlayMaker
 	public class FsmInt
 	{
 		public int Value;
-
-		public FsmInt()
-		{
-		}
 	}
 
 	/// <summary>An event by name; an FSM's transitions are keyed on the name.</summary>
