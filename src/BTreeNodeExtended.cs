@@ -12,11 +12,14 @@ public static class BTreeNodeExtended
         { return; }
         if (source.tree == null)
         { return; }
-        // Index fields equal to the removed index are left as they are; only higher indices shift
-        // down. For example, with index 3 removed, a child index of 5 becomes 4.
+        // Parent and child links to the removed node were cleared before it was removed, and a
+        // remote index naming it is cleared here; higher indices shift down. For example, with
+        // index 3 removed, a child index of 5 becomes 4.
         if (source.parentIndex > indexRemoved)
         { source.parentIndex--; }
-        if (source.remoteIndex > indexRemoved)
+        if (source.remoteIndex == indexRemoved)
+        { source.remoteIndex = -1; }
+        else if (source.remoteIndex > indexRemoved)
         { source.remoteIndex--; }
         for (int i = 0; i < source.childIndices.Count; i++)
         {
@@ -365,10 +368,6 @@ public static class BTreeNodeExtended
         // current child first.
         if (target.ChildrenMax () <= 0)
         { return; }
-        if (target.ChildrenMax () == 1)
-        { target.RemoveChildren (); }
-
-        source.RemoveParent ();
 
         var targetIndex = target.NodeIndex ();
         var sourceIndex = source.NodeIndex ();
@@ -379,6 +378,11 @@ public static class BTreeNodeExtended
         // form; longer loops are not checked.
         if (target.parentIndex == sourceIndex)
         { return; }
+
+        if (target.ChildrenMax () == 1)
+        { target.RemoveChildren (); }
+
+        source.RemoveParent ();
 
         if (target.childIndices.Contains (sourceIndex))
         { return; }
@@ -408,7 +412,7 @@ public static class BTreeNodeExtended
         { return (string.Empty); }
         
         var tmpString = string.Empty;
-        tmpString += XmlUtility.XmlWithTag(source.name, "name");
+        tmpString += XmlUtility.XmlWithTag(System.Security.SecurityElement.Escape(source.name), "name");
         tmpString += XmlUtility.XmlWithTag((int)source.nodeType, "nodeType");
         tmpString += XmlUtility.XmlWithTag(source.parentIndex, "parentIndex");
         tmpString += XmlUtility.XmlWithTag(source.operatorIndex, "operatorIndex");
@@ -419,7 +423,7 @@ public static class BTreeNodeExtended
         tmpString += XmlUtility.XmlWithTag(source.shouldOverride, "shouldOverride");
         tmpString += XmlUtility.XmlWithTag((int)source.conditionalOverride, "conditionalOverride");
         tmpString += XmlUtility.XmlWithTag((int)source.actionOverride, "actionOverride");
-        tmpString += XmlUtility.XmlWithTag(source.stringValue, "stringValue");
+        tmpString += XmlUtility.XmlWithTag(System.Security.SecurityElement.Escape(source.stringValue), "stringValue");
         tmpString += XmlUtility.XmlWithTag(source.remoteIndex, "remoteIndex");
         
         var tmpChildString = string.Empty;

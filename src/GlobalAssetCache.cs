@@ -100,6 +100,7 @@ public class GlobalAssetCache : EnhancedMonobehaviour {
 
 			// also a simple compatibility check
 			if ( result != null ) {
+				result.isCached = false;
 				result.Transform.parent = holders.active;
 				if ( ! _active.Contains( result ) ) _active.Add( result );
 			}

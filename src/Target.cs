@@ -67,7 +67,7 @@ public class Target : EnhancedMonobehaviour
 	{
 		Gizmos.matrix							= transform.localToWorldMatrix;
 		Gizmos.color							= Color.blue;
-		Gizmos.DrawWireCube						(transform.position, new Vector3(size.x, size.y, 1.0f));
+		Gizmos.DrawWireCube						(Vector3.zero, new Vector3(size.x, size.y, 1.0f));
 	}
 	
 	void				OnDestroy								()
@@ -87,6 +87,8 @@ public class Target : EnhancedMonobehaviour
 		if (touchPad == null)														return;
 		
 		touchPad.event_TouchCreated.Unsubscribe			(Delegate_TouchCreated);
+		if (panTouch != null)						panTouch.event_StateChanged.Unsubscribe		(Delegate_TouchChanged);
+		if (zoomTouch != null)						zoomTouch.event_StateChanged.Unsubscribe	(Delegate_TouchChanged);
 	}
 	
 	/// <summary>

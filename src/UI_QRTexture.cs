@@ -23,7 +23,7 @@ public class UI_QRTexture : MonoBehaviour
 		
 		texture.mainTexture				= QRScanner.Texture();
 		
-		if (QRScanner.Rotation() == 0)											return;
+		if (QRScanner.Rotation() == 0)		{ transform.rotation = baseRotation;	return; }
 		
 		
 		// Applies the camera's reported rotation on top of the rotation at Awake so the feed

@@ -35,12 +35,13 @@ public static class XmlUtility
 	
 	public static string XmlWithTag( this string thisValue, string xmlTag )
 	{
-		// The value is inserted as is, so it must not contain markup characters such as < or &.
+		// The value is inserted as is, so text that may hold markup characters such as < or & is
+		// escaped by the caller.
 		return ( "<" + xmlTag + ">" + thisValue + "</" + xmlTag + ">" + NewLine ).PadLeft(IndentAmount, '\t');
 	}
 	public static string XmlWithHeader( this string source )
 	{
-		return "<?xml version=\"1.0\" encoding=\"ANSI\"?>" + NewLine + source;
+		return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + NewLine + source;
 	}
 	
 	
@@ -245,7 +246,7 @@ public static class XmlUtility
 	public static string XmlWithTag( this GameObject thisValue, string xmlTag ){
 		return ( "<" + xmlTag + ">" ) +
 			       ( thisValue.active.XmlWithTag("Ac") ) +
-				   ( thisValue.name.XmlWithTag("Na") )	+
+				   ( System.Security.SecurityElement.Escape( thisValue.name ).XmlWithTag("Na") )	+
 				   ( thisValue.layer.XmlWithTag("La") ) +
 				   ( thisValue.transform.XmlWithTag("Trans") ) +
 				   ( thisValue.collider != null ? thisValue.collider.XmlWithTag("CO") : String.Empty  ) +
@@ -253,7 +254,7 @@ public static class XmlUtility
 	}
 	public static string Xml( this GameObject thisValue ){
     	return ( thisValue.active.XmlWithTag("Ac") ) +
-				   ( thisValue.name.XmlWithTag("Na") )	+
+				   ( System.Security.SecurityElement.Escape( thisValue.name ).XmlWithTag("Na") )	+
 				   ( thisValue.layer.XmlWithTag("La") ) +
 				   ( thisValue.transform.XmlWithTag("Trans") ) +
 				   ( thisValue.collider != null ? thisValue.collider.XmlWithTag("CO") : String.Empty  );
@@ -289,7 +290,7 @@ public static class XmlUtility
 	public static string Xml( this PhysicMaterial thisValue ){
 		// Enums are stored as ints and cast back on read, so the numbering of
 		// PhysicMaterialCombine must stay the same.
-		return thisValue.name.XmlWithTag("N") +
+		return System.Security.SecurityElement.Escape( thisValue.name ).XmlWithTag("N") +
 			   ( ((int) thisValue.bounceCombine ).XmlWithTag("BC") ) +
 			   thisValue.bounciness.XmlWithTag("B") +
 				thisValue.dynamicFriction.XmlWithTag("DF1") +

@@ -138,12 +138,16 @@ public class BehaviourTreeTests : SceneTest
 		Assert.Equal(-1, last.parentIndex);
 		last.SetParent(inverter);
 		Assert.Equal(-1, replaced.parentIndex);
+		inverter.SetParent(inverter);
+		var remote = Node(tree, Type.RemoteBranch, null);
+		remote.remoteIndex = gone.NodeIndex();
 
 		selector.MoveChild(inverter, -2);
 		selector.MoveChild(inverter, -1);
 		gone.Delete();
 		root.Delete();
-		Assert.Equal(7, tree.nodes.Count);
+		Assert.Equal(8, tree.nodes.Count);
+		Assert.Equal(-1, remote.remoteIndex);
 		Assert.Equal(new[] { 3, 2 }, selector.childIndices);
 		Assert.Equal(new[] { 4 }, inverter.childIndices);
 		Assert.Equal(3, last.parentIndex);
@@ -160,6 +164,7 @@ public class BehaviourTreeTests : SceneTest
 		var idle = Node(saved, Type.Sequence, saved.nodes[0]);
 		var check = Node(saved, Type.Conditional, idle, 1);
 		check.shouldOverride = true;
+		check.name = "Near & far";
 		var timer = Node(saved, Type.DecoratorTimer, idle);
 		timer.floatValue = 0.05f;
 		Node(saved, Type.Action, timer, 0);

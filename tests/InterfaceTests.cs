@@ -305,4 +305,15 @@ public class InterfaceTests : SceneTest
 		fsm.SendEvent("none");
 		Assert.Null(Host.openedURL);
 	}
+
+	[Fact]
+	public void TheDateActionStoresTheDateAndTimeInItsFormat()
+	{
+		var now = new FSMTest();
+		now.Reset();
+		now.storeString = new FsmString();
+		Fsm("Clock").Fsm.AddState("Now", now);
+		Host.Frame();
+		Assert.InRange(DateTime.ParseExact(now.storeString.Value, "MM/dd/yyyy HH:mm", null), DateTime.Now.AddMinutes(-1), DateTime.Now);
+	}
 }

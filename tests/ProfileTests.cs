@@ -118,6 +118,8 @@ public class WeaponAttributeTests : SelectionTest
 		fsm.SendEvent("Choose");
 		var row = Assert.Single(Profile.Selected.GetData(database));
 		Assert.Equal(new[] { Field.Selected.id, options[3].id }, new[] { row.field, row.option });
+		Assert.Equal(options[3].id, Assert.Single(ProfileData.FindByField(database, Field.Selected.id)).option);
+		Assert.Equal(Profile.Selected.id, Assert.Single(ProfileData.FindByOption(database, options[3].id)).profile);
 
 		fsm.SendEvent("Custom");
 		Assert.Equal(custom.Value, FieldOption.FindByField(database, Field.Selected.id).Last().name);
@@ -189,7 +191,10 @@ public class SessionTests : SelectionTest
 		Assert.Equal(notes.Value, label.text);
 		var first = Session.Selected;
 		Assert.Equal(notes.Value, Session.Find(database, first.id).notes);
-		Mark.Create(new Vector2(3, 4));
+		var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Mark.Create(new Vector2(3.5f, 4)); }
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
 		fsm.SendEvent("Load");
 		Host.Frame();
@@ -203,7 +208,7 @@ public class SessionTests : SelectionTest
 		var stage = Assert.Single(first.GetStages(database));
 		Assert.Empty(second.GetStages(database));
 		var mark = Assert.Single(stage.GetMarks(database));
-		Assert.Equal(new[] { 3f, 4f }, new[] { mark.x, mark.y });
+		Assert.Equal(new[] { 3.5f, 4f }, new[] { mark.x, mark.y });
 		Assert.Equal(first.id, mark.GetStage(database).GetSession(database).id);
 	}
 

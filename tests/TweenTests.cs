@@ -76,6 +76,11 @@ public class TweenAndTimerTests : SceneTest
 		Assert.Equal(1f, deltas.Last());
 		Assert.Equal(1, completed);
 		Assert.False(TimerDaemon.Singleton.enabled);
+
+		var endless = new Timer(-1f);
+		endless.Begin();
+		Host.Frames(60);
+		Assert.False(endless.done);
 	}
 
 	[Fact]
@@ -118,5 +123,9 @@ public class TweenAndTimerTests : SceneTest
 		Assert.Equal(Vector3.one, a.localPosition);
 		Assert.Equal(new Vector3(2, 2, 2), b.localScale);
 		Assert.Empty(FreeTween.Singleton.activeAgents);
+
+		FreeTween.TransformTarget here = new FreeTween.TransformPosition(a, Space.Self);
+		here.SetCurrentTo(true);
+		Assert.Equal(Vector3.one, ((FreeTween.TransformPosition)here).end);
 	}
 }

@@ -118,8 +118,8 @@ namespace Lornedor{
 			}
 
 			/// <summary>
-			/// The position, rotation and scale targets declare SetCurrentTo as a new virtual
-			/// method, so a call through a TransformTarget reference runs this empty base version.
+			/// Takes the start or end point from the transform; the position, rotation and scale
+			/// targets override it.
 			/// </summary>
 			public virtual void SetCurrentTo(bool end){}
 		}
@@ -145,7 +145,7 @@ namespace Lornedor{
 				}
 			}
 
-			public virtual void SetCurrentTo(bool end)
+			public override void SetCurrentTo(bool end)
 			{
 				Vector3 current = (space == Space.Self) ? target.localPosition : target.position;
 				if(end)
@@ -180,7 +180,7 @@ namespace Lornedor{
 				}
 			}
 
-			public virtual void SetCurrentTo(bool end)
+			public override void SetCurrentTo(bool end)
 			{
 				Vector3 current = (space == Space.Self) ? target.localEulerAngles : target.eulerAngles;
 				if(end)
@@ -203,7 +203,7 @@ namespace Lornedor{
 				target.localScale = Vector3.Lerp(start, end, delta);
 			}
 
-			public virtual void SetCurrentTo(bool end)
+			public override void SetCurrentTo(bool end)
 			{
 				Vector3 current = target.localScale;
 				if(end)

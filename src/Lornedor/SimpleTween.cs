@@ -46,6 +46,7 @@ namespace Lornedor
 					delay = this.delay,
 					duration = this.duration,
 					interpolation = new Interpolation(this.interpolation.type),
+					audioClip = this.audioClip,
 					space = this.space,
 					pS = this.pS,
 					pE = this.pE,

@@ -48,13 +48,14 @@ namespace Lornedor.Timers{
 				if(_duration == 0f)
 					_delta = 1f;
 				
-				_time += timeLayer.time - _sample;
-				_sample = timeLayer.time;
+				float now = timeLayer.time;
+				_time += now - _sample;
+				_sample = now;
 
-				// A negative duration never finishes. Delta is then the elapsed seconds and not a
-				// fraction.
+				// A negative duration never finishes: delta stays 0, and time gives the elapsed
+				// seconds.
 				if(_duration < 0)
-					_delta = _time;
+					_delta = 0f;
 
 				if(_duration > 0f)
 					_delta = Mathf.Clamp01(_time / _duration);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using SimpleSQL;
 
 namespace ST.Database
@@ -57,10 +58,10 @@ namespace ST.Database
         {
             get
             {
-                // x and y are written as quoted text from float.ToString, which follows the
-                // current culture, so a comma decimal separator can end up in the stored value.
+                // x and y are written with the invariant culture's decimal point whatever the
+                // device's culture.
                 return " (stage,x,y)"
-                 + " VALUES (" + stage + ", '" + x + "', '" + y + "')";
+                 + " VALUES (" + stage + ", '" + x.ToString(CultureInfo.InvariantCulture) + "', '" + y.ToString(CultureInfo.InvariantCulture) + "')";
             }
         }
 
@@ -69,7 +70,7 @@ namespace ST.Database
         {
             get
             {
-                return "stage=" + stage + ", x='" + x + "',y = '" + y + "'";
+                return "stage=" + stage + ", x='" + x.ToString(CultureInfo.InvariantCulture) + "',y = '" + y.ToString(CultureInfo.InvariantCulture) + "'";
             }
         }
 

@@ -56,18 +56,14 @@ namespace ST.Database
             }
         }
 
-        /// <summary>
-        /// These query profile_data but map rows to FieldOption, so the columns line up only by
-        /// name.
-        /// </summary>
-        public static List<FieldOption> FindByField(SimpleSQLManager database, int objId)
+        public static List<ProfileData> FindByField(SimpleSQLManager database, int objId)
         {
-            return database.Query<FieldOption>("SELECT * FROM profile_data WHERE field = ? ORDER BY id ASC", objId);
+            return database.Query<ProfileData>("SELECT * FROM profile_data WHERE field = ? ORDER BY id ASC", objId);
         }
 
-        public static List<FieldOption> FindByOption(SimpleSQLManager database, int objId)
+        public static List<ProfileData> FindByOption(SimpleSQLManager database, int objId)
         {
-            return database.Query<FieldOption>("SELECT * FROM profile_data WHERE option = ? ORDER BY id ASC", objId);
+            return database.Query<ProfileData>("SELECT * FROM profile_data WHERE option = ? ORDER BY id ASC", objId);
         }
 
         public static List<ProfileData> FindByProfile(SimpleSQLManager database, int objId)

@@ -213,8 +213,8 @@ namespace ST.Database
         public static void ColorReset()
         {
             ColorQueue.Clear();
-            // A stack built from a list pops the last item first, so cyan comes out first;
-            // HistoryColors is not cleared here.
+            HistoryColors.Clear();
+            // A stack built from a list pops the last item first, so cyan comes out first.
             ColorQueue = new Stack<Color>(AvailableColors);
         }
 

@@ -18,14 +18,13 @@ namespace HutongGames.PlayMaker.Actions
         public override void Reset()
         {
             storeString = null;
-            // The default is the format text that OnEnter stores.
+            // The default format for the date and time that OnEnter stores.
             format = "MM/dd/yyyy HH:mm";
         }
 
         public override void OnEnter()
         {
-            // Copies the format text itself into the output; no date is read or formatted.
-            storeString.Value = format.Value;
+            storeString.Value = System.DateTime.Now.ToString(format.Value);
 
             Finish();
         }
