@@ -74,10 +74,10 @@ public class Game : MonoBehaviour {
 		/// </summary>
 		public static Game.XmlInfo[] LoadAll( string thisLocalPath, System.Type thisType ) {
 
-			string localpath = Application.dataPath + "/Resources/Game/";
+			string gameFolder = Application.dataPath + "/Resources/Game/";
 			// The folder argument needs a trailing slash, as in "Templates/", since it is joined
 			// to each file name.
-			string[] filenames = Directory.GetFiles(localpath + thisLocalPath, "*.xml");
+			string[] filenames = Directory.GetFiles(gameFolder + thisLocalPath, "*.xml");
 			List<Game.XmlInfo> resultArray = new List<Game.XmlInfo>();
 			foreach ( string file in filenames )  {
 				resultArray.Add( Load( thisLocalPath + Path.GetFileName(file), thisType ) );

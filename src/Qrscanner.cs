@@ -136,7 +136,7 @@ public class QRScanner : MonoBehaviour												// Create a QRScanner class
 		
 		private string								qrText 							= string.Empty;
 		private string								_text							= string.Empty;
-		public static string						str								= string.Empty;
+		public static string						lastDecodedText					= string.Empty;
 		
 		public string								text
 		{
@@ -228,14 +228,13 @@ public class QRScanner : MonoBehaviour												// Create a QRScanner class
 
 			if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{		
-				var										QRbarcodeReader				= new ZXing.BarcodeReader();
-				QRbarcodeReader.AutoRotate				= true;
-				QRbarcodeReader.TryHarder				= false;
-				BarcodeReader							barcodeReader				= QRbarcodeReader;
+				BarcodeReader							barcodeReader				= new ZXing.BarcodeReader();
+				barcodeReader.AutoRotate				= true;
+				barcodeReader.TryHarder					= false;
 				// A frame without a readable code ends in an exception, which Thread_Update
 				// catches.
 				qrText									= barcodeReader.Decode		(buffer, width, height).Text;
-				str 									= qrText;
+				lastDecodedText							= qrText;
 			}
 			else
 			{

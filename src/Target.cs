@@ -132,15 +132,15 @@ public class Target : EnhancedMonobehaviour
 			{
 				// Converted to the target's local space so marks stay put through later pan and
 				// zoom.
-				Vector2											worldPosition						= Transform.InverseTransformPoint(panTouch.positionEnd.world);
+				Vector2											localPosition						= Transform.InverseTransformPoint(panTouch.positionEnd.world);
 				if (MarkManager.MarkingEnabled)
 				{
 					if (audio != null && audio.clip != null)
 					{
 						audio.PlayOneShot							(audio.clip);
 					}
-					markManager.Create							(worldPosition);
-					ST.Database.Mark.Create						(worldPosition);
+					markManager.Create							(localPosition);
+					ST.Database.Mark.Create						(localPosition);
 					
 				}
 			}

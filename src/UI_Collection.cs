@@ -77,18 +77,18 @@ public class UI_Collection : MonoBehaviour
 		items					.Clear();
 		for (int j = 0; j < _size; j++)
 		{
-			GameObject	z					= NGUITools.AddChild(grid.gameObject, prefab.gameObject);
-			var			i					= z.GetComponent<UI_Collection_Item>();
+			GameObject	slot				= NGUITools.AddChild(grid.gameObject, prefab.gameObject);
+			var			item				= slot.GetComponent<UI_Collection_Item>();
 			
-			i.collectionIndex				= j;
+			item.collectionIndex			= j;
 			// Index 7 becomes "Slot 007".
-			i.name							= "Slot " + j.ToString().PadLeft(3, '0');
+			item.name						= "Slot " + j.ToString().PadLeft(3, '0');
 			
-			i.onClickEvent					.Subscribe(OnClickDelegate);
+			item.onClickEvent				.Subscribe(OnClickDelegate);
 			
-			items					.Add(i);
+			items					.Add(item);
 			
-			OnCreateDelegate				(j, z);
+			OnCreateDelegate				(j, slot);
 			
 			
 			
