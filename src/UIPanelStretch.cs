@@ -103,8 +103,8 @@ public class UIPanelStretch : MonoBehaviour
 			Transform myTrans = widgetContainer.cachedTransform;
 			Vector3 scale = myTrans.localScale;
 			Vector3 pos = myTrans.localPosition;
-			Vector3 size = (Vector3)widgetContainer.relativeSize;
-			Vector3 offset = (Vector3)widgetContainer.pivotOffset;
+			Vector3 size = widgetContainer.relativeSize;
+			Vector3 offset = widgetContainer.pivotOffset;
 
 			// Bottom-left corner should always remain at 0, 0
 			offset.y -= 1f;

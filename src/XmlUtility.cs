@@ -133,11 +133,11 @@ public static class XmlUtility
 
 	public static string XmlWithTag( this Vector2 thisValue, string xmlTag ){
 		return (
-			"<" + xmlTag + ">" + "\r\n"
+			"<" + xmlTag + ">" + NewLine
 			).PadLeft(IndentAmount, '\t') +
 				thisValue.x.XmlWithTag("X") +
 				thisValue.y.XmlWithTag("Y") +
-			("</" + xmlTag + ">" + "\r\n").PadLeft(IndentAmount, '\t');
+			("</" + xmlTag + ">" + NewLine).PadLeft(IndentAmount, '\t');
 	}
 	public static string Xml( this Vector2 thisValue ){
 		return thisValue.x.XmlWithTag("X") +
@@ -146,25 +146,25 @@ public static class XmlUtility
 	
 	public static  Vector2 NodeVector2( this XmlNode xmlNode, string parentNodeName )
 	{
-		Vector2 vector3 = Vector2.zero;
+		Vector2 vector2 = Vector2.zero;
 		// A null node or a missing parent element gives Vector2.zero, because NodeFloat on a null
 		// list returns 0.
-		if(xmlNode == null) return vector3;
+		if(xmlNode == null) return vector2;
 			XmlNodeList xmlNodeList = xmlNode.NodeSubNodeList( parentNodeName );
-			vector3.x = xmlNodeList.NodeFloat("X");
-			vector3.y = xmlNodeList.NodeFloat("Y");
-		return vector3;
+			vector2.x = xmlNodeList.NodeFloat("X");
+			vector2.y = xmlNodeList.NodeFloat("Y");
+		return vector2;
 	}
 	
 	
 	public static string XmlWithTag( this Vector3 thisValue, string xmlTag ){
 		return (
-			"<" + xmlTag + ">" + "\r\n"
+			"<" + xmlTag + ">" + NewLine
 			).PadLeft(IndentAmount, '\t') +
 				thisValue.x.XmlWithTag("X") +
 				thisValue.y.XmlWithTag("Y") +
 				thisValue.z.XmlWithTag("Z") +
-			("</" + xmlTag + ">" + "\r\n").PadLeft(IndentAmount, '\t');
+			("</" + xmlTag + ">" + NewLine).PadLeft(IndentAmount, '\t');
 	}
 	public static string Xml( this Vector3 thisValue ){
 		return thisValue.x.XmlWithTag("X") +

@@ -226,7 +226,7 @@ namespace Lornedor{
 					
 					if(_Singleton == null)
 					{
-						_Singleton = (new GameObject("FreeTween Daemon")).AddComponent<FreeTween>() as FreeTween;
+						_Singleton = (new GameObject("FreeTween Daemon")).AddComponent<FreeTween>();
 					}
 				}
 				

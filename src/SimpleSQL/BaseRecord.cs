@@ -52,7 +52,7 @@ namespace SimpleSQL
             if (key == null)
                 return;
 
-            key.SetValue(this, (int)index, null);
+            key.SetValue(this, index, null);
         }
 
         public virtual int GetKeyValue()

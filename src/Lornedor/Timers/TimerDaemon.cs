@@ -72,7 +72,7 @@ namespace Lornedor.Timers{
 					
 					if(_Singleton == null)
 					{
-						_Singleton = (new GameObject("Timer Daemon")).AddComponent<TimerDaemon>() as TimerDaemon;
+						_Singleton = (new GameObject("Timer Daemon")).AddComponent<TimerDaemon>();
 					}
 				}
 				

@@ -1,6 +1,5 @@
 using SimpleSQL;
 using ST.Database;
-using System.Collections.Generic;
 
 
 namespace HutongGames.PlayMaker.Actions
@@ -29,8 +28,7 @@ namespace HutongGames.PlayMaker.Actions
 		private void DoAction()
 		{
             // Loads every profile row just to count them; FindAll skips ids of 0 or below.
-            List<ST.Database.Profile> p = Profile.FindAll(BaseRecord.Database);
-            count.Value = p.Count;
+            count.Value = Profile.FindAll(BaseRecord.Database).Count;
 		}
 	}
 }
