@@ -104,24 +104,18 @@ namespace Lornedor.Caches
         {
           CachedAsset cachedAsset = null;
 
-          try
-          {
-            // A prefab living in the scene may be inactive. It is switched on for the copy so the
-            // copy's Awake runs, then switched off again.
-            if (prefab.scneObject) { prefab.gameObject.SetActive(true); }
-            {
-              cachedAsset = Instantiate(prefab) as CachedAsset;
-            }
-            if (prefab.scneObject) { prefab.gameObject.SetActive(false); }
+          // A prefab living in the scene may be inactive. It is switched on for the copy so the
+          // copy's Awake runs, then switched off again.
+          if (prefab.scneObject) { prefab.gameObject.SetActive(true); }
+          cachedAsset = Instantiate(prefab) as CachedAsset;
+          if (prefab.scneObject) { prefab.gameObject.SetActive(false); }
 
-            // Copies are numbered from 001 in creation order, for example "Crate 001".
-            cachedAsset.name = prefab.name + " " + (copyIndex++).ToString().PadLeft(3, '0');
-            // SetCache marks the copy as not a prefab reference, so Precache and Retrieve called
-            // on the copy do nothing.
-            cachedAsset.SetCache(this);
-            cachedAsset.Transform.parent = holders.active;
-          }
-          finally { }
+          // Copies are numbered from 001 in creation order, for example "Crate 001".
+          cachedAsset.name = prefab.name + " " + (copyIndex++).ToString().PadLeft(3, '0');
+          // SetCache marks the copy as not a prefab reference, so Precache and Retrieve called
+          // on the copy do nothing.
+          cachedAsset.SetCache(this);
+          cachedAsset.Transform.parent = holders.active;
 
           return cachedAsset;
         }
@@ -130,21 +124,17 @@ namespace Lornedor.Caches
       //-----------------------------------------------------------------------------------------------------// Manage Blocks
       public void Return(CachedAsset thisAsset)
       {
-        try
-        {
-          // Move prefab copy behind the scenes
-          thisAsset.Transform.parent = holders.inactive;
-          // The parent is changed before the local transform is reset, so the reset happens under
-          // the inactive holder.
-          thisAsset.Transform.ResetLocalSpatial();
+        // Move prefab copy behind the scenes
+        thisAsset.Transform.parent = holders.inactive;
+        // The parent is changed before the local transform is reset, so the reset happens under
+        // the inactive holder.
+        thisAsset.Transform.ResetLocalSpatial();
 
-          // Add prefab copy to cache stack
-          queue.Enqueue(thisAsset);
+        // Add prefab copy to cache stack
+        queue.Enqueue(thisAsset);
 
-          // Trigger Cache.Event.OnCache
-          thisAsset.event_OnCache.Trigger();
-        }
-        finally { }
+        // Trigger Cache.Event.OnCache
+        thisAsset.event_OnCache.Trigger();
       }
 
       public CachedAsset Retrieve()
